@@ -17,6 +17,11 @@ public partial class MergeComponent : Node2D
 
 	private bool hasRequestedMerge = false;
 
+	public override void _Ready()
+	{
+		mergeArea.AreaEntered += OnAreaEnter;
+	}
+
 	public override void _PhysicsProcess(double delta)
 	{}
 
