@@ -16,7 +16,7 @@ public class GodotObject
 
 	public void Set(string field, object value) => Field(field, GetType()).SetValue(this, value);
 
-	// An engine method comes in snake_case.
+	// Engine methods come in snake_case.
 	public void CallDeferred(string method, params object[] args) => Deferred.Enqueue(() =>
 		GetType().GetMethod(method.Replace("_", ""), BindingFlags.Instance | BindingFlags.Public | BindingFlags.IgnoreCase).Invoke(this, args));
 
