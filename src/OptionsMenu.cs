@@ -74,7 +74,7 @@ public partial class OptionsMenu : Menu
 		if (toggle)
 		{
 			Engine.MaxFps = (int)fpsCap.Value;
-			fpsCap.Editable = true;
+			fpsCap.Editable = DisplayServer.WindowGetVsyncMode() == DisplayServer.VSyncMode.Disabled;
 		}
 		else
 		{

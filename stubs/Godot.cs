@@ -118,10 +118,11 @@ public static class DisplayServer
 	public enum VSyncMode { Disabled, Enabled, Adaptive }
 	public enum WindowMode { Windowed, Fullscreen }
 
-	public static VSyncMode VsyncMode { get; private set; }
+	static VSyncMode vsyncMode;
 	public static WindowMode Mode { get; private set; }
 
-	public static void WindowSetVsyncMode(VSyncMode mode) => VsyncMode = mode;
+	public static VSyncMode WindowGetVsyncMode() => vsyncMode;
+	public static void WindowSetVsyncMode(VSyncMode mode) => vsyncMode = mode;
 	public static void WindowSetMode(WindowMode mode) => Mode = mode;
 }
 

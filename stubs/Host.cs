@@ -95,7 +95,7 @@ public static class Host
 		MergeComponent piece => $"piece {piece.Size} at {piece.GlobalPosition}",
 		SpinBox box => $"frame cap {box.Value}{(box.Editable ? "" : " locked")}",
 		_ => null
-	}).OfType<string>().Append($"{(tree.Paused ? "paused, " : "")}vsync {DisplayServer.VsyncMode}, window {DisplayServer.Mode}, max fps {Engine.MaxFps}"));
+	}).OfType<string>().Append($"{(tree.Paused ? "paused, " : "")}vsync {DisplayServer.WindowGetVsyncMode()}, window {DisplayServer.Mode}, max fps {Engine.MaxFps}"));
 
 	public static void Main()
 	{

@@ -32,6 +32,7 @@ public class Tests
 		Assert.StartsWith("frame cap 60 locked | vsync Adaptive, window Fullscreen, max fps 60",
 			Run("OptionsMenu Open", "OptionsMenu SetFPSCap true", "OptionsMenu SetVSync 2", "OptionsMenu SetWindowMode 0"));
 		Assert.Contains("locked | vsync Enabled", Run("OptionsMenu SetVSync 1"));
+		Assert.Contains("locked", Run("OptionsMenu SetFPSCap true"));
 		Assert.Contains("60 | vsync Disabled, window Windowed, max fps 30", Run("OptionsMenu SetVSync 7", "OptionsMenu SetWindowMode 5", "OptionsMenu SetMaxFPS 30"));
 		Assert.EndsWith("fps 0", Run("OptionsMenu SetFPSCap false"));
 		Assert.StartsWith("PlayButton | QuitButton |", Run("OptionsMenu Close"));
