@@ -46,9 +46,9 @@ public partial class MergeComponent : Node2D
 	}
 
 	/// <summary>
-	/// Merge the two BalMerge components together at their locations, then remove them
+	/// Merge the two merge components together at their locations, then remove them
 	/// </summary>
-	/// <param name="mergeComponent">The components to merge with</param>
+	/// <param name="mergeComponent">The component to merge with</param>
 	public void Merge(MergeComponent mergeComponent)
 	{
 		// Spawn at the midpoint; pieces at (0,0) and (10,4) produce one at (5,2).
